@@ -662,7 +662,7 @@ namespace RENVABEX.Classes
 
             db.ExecuteNonQuery(string.Format("Insert into CustomerAccounts(Acc_NUID,Balance,Credit,Dues,LastUpdate,Plan) values('{0}',{1},{2},{3},'{4}',{5})", SqlText(nUID), balanceI, creditI, duesI, date, Plan1));
 
-            db.ExecuteNonQuery(string.Format("Update Reports set Balance = Balance + {0}, Dues = Dues + {1}, Credit = Credit + {2} where Date_Month = '{3}';",balanceI,duesI,creditI,dateTime.ToString("Y")));
+            db.ExecuteNonQuery(string.Format("Update Reports set Total_Balance = Total_Balance + {0}, Total_Dues = Total_Dues + {1}, Total_Credit = Total_Credit + {2} where Date_Month = '{3}';",balanceI,duesI,creditI,dateTime.ToString("Y")));
         }
 
         /// <summary>
