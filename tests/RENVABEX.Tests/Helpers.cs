@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DataAccessLayer;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RENVABEX.Tests
+{
+    /// <summary>
+    /// Runs each test in a new empty working folder, where the program keeps its files.
+    /// </summary>
+    public abstract class InEmptyFolder : IDisposable
+    {
+        private readonly string previous = Directory.GetCurrentDirectory();
+        protected readonly string Folder = Path.Combine(Path.GetTempPath(), "renvabex-" + Guid.NewGuid().ToString("N"));
+
+        protected InEmptyFolder()
+        {
+            Directory.CreateDirectory(Folder);
+            Directory.SetCurrentDirectory(Folder);
+        }
+
+        public virtual void Dispose()
+        {
+            Directory.SetCurrentDirectory(previous);
+            Directory.Delete(Folder, true);
+        }
+
+        protected static string Scalar(string sql)
+        {
+            return new SQLiteDatabase().ExecuteScalar(sql);
+        }
+    }
+
+    static class Ui
+    {
+        /// <summary>
+        /// Runs act, answering every message box with answer and handing each other visible form to
+        /// onForm, until done holds (or act returns, without one). Returns "caption: text" of each box.
+        /// </summary>
+        public static List<string> Run(Action act, DialogResult answer, Func<bool> done = null, Action<Form> onForm = null)
+        {
+            List<string> shown = new List<string>();
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
+                {
+                    if (f.GetType().Name == "MessageBoxForm")
+                    {
+                        shown.Add(f.Text + ": " + Field<string>(f, "msgbox_text"));
+                        f.DialogResult = answer;
+                    }
+                    else if (onForm != null)
+                    {
+                        onForm(f);
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                act();
+                Stopwatch watch = Stopwatch.StartNew();
+                while (done != null && !done())
+                {
+                    Assert.True(watch.Elapsed < TimeSpan.FromSeconds(30), "timed out; boxes: " + string.Join(" | ", shown));
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            return shown;
+        }
+
+        public static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+    }
+}
