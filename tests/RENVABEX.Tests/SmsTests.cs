@@ -47,17 +47,22 @@ namespace RENVABEX.Tests
                 () => Ui.Field<Thread>(form, "t") != null && !Ui.Field<Thread>(form, "t").IsAlive, onForm);
         }
 
-        [Fact]
-        public void VillageGetsTheDraftFilledForEachCustomer()
+        private static List<string> SendToNorth()
         {
             using (MultipleSMS form = OpenWindow())
             {
                 Ui.Field<ComboBox>(form, "comVillage").SelectedItem = "North";
-                List<string> shown = Send(form);
-
-                Assert.Contains("Send Message to Customers: You are going to send message to 2 Customers Click OK to proceed else Click Cancel", shown);
-                Assert.Contains("Report: Done \n", shown);
+                return Send(form);
             }
+        }
+
+        [Fact]
+        public void VillageGetsTheDraftFilledForEachCustomer()
+        {
+            List<string> shown = SendToNorth();
+
+            Assert.Contains("Send Message to Customers: You are going to send message to 2 Customers Click OK to proceed else Click Cancel", shown);
+            Assert.Contains("Report: Done \n", shown);
             Assert.Equal(new[] { "9000000001 Promo 0 Dear Asha (9000000001): dues 100 on plan 180, balance 150.", "9000000002 Promo 0 Dear Ravi (9000000002): dues 20 on plan 200, balance 30." },
                 gateway.Messages.Select(m => m.Number + " " + m.Channel + " " + m.Flash + " " + m.Text));
             Assert.Equal("9000000001 1 Done|9000000002 2 Done", Scalar("select group_concat(MobileNo||' '||JobId||' '||ErrorMessage, '|') from SMSHistory"));
@@ -103,17 +108,16 @@ namespace RENVABEX.Tests
         }
 
         [Fact]
-        public void BalanceAndDeliveryStatusOfASentJob()
+        public void BalanceAndDeliveryStatusAfterTheSends()
         {
-            string jobId;
-            Assert.Equal("Done", new SendSMS(1).SendingSMS("9000000001", "Hello", "Trans", "0", out jobId));
+            SendToNorth();
 
             string promo, trans;
             new SendSMS(2).Balance(out promo, out trans);
-            Assert.Equal("10 9", promo + " " + trans);
+            Assert.Equal("8 10", promo + " " + trans);
 
             SendSMS delivery = new SendSMS(3);
-            Assert.Equal("Delivered", delivery.DilveryStatus(jobId));
+            Assert.Equal("Delivered", delivery.DilveryStatus(Scalar("select JobId from SMSHistory where MobileNo = '9000000002'")));
             Assert.Equal("Invalid Job Id", delivery.DilveryStatus("999"));
         }
 
