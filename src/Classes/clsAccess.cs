@@ -56,16 +56,15 @@ namespace RENVABEX.Classes
         public DataTable ReadExcel(string fileName, string fileExt)
         {
             string conn = string.Empty;
-            // Only the exact lowercase ".xls" takes the Jet path. Every other extension, including
-            // ".XLS", goes to the ACE provider.
-            if (fileExt.CompareTo(".xls") ==0)//For Excel 1997 to 2007
+            // ".xls" in any case takes the Jet path. Every other extension goes to the ACE provider.
+            if (fileExt.ToLower().CompareTo(".xls") ==0)//For Excel 1997 to 2007
                 conn = @"provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + fileName + ";Extended Properties='Excel 8.0;HRD=Yes;IMEX=1';"; //for above 2007  
             else  
                 conn = @"Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + fileName + "; Extended Properties=\"Excel 12.0 Xml;HDR=YES;IMEX=1;\"";  
 
             // The two paths differ: ".xls" reads every sheet in the workbook, while the other path
             // reads only a sheet named Sheet1.
-            if (fileExt.CompareTo(".xls") == 0)
+            if (fileExt.ToLower().CompareTo(".xls") == 0)
 
                 return ReadXSL(conn);
 
@@ -286,9 +285,9 @@ namespace RENVABEX.Classes
                         queryCommand.Connection = dataConnection;
                         queryCommand.CommandText = query;
                         queryDataAdapter.SelectCommand = queryCommand;
-                        // Fill appends to the same dt on every sheet, and the row loop below walks
-                        // all rows gathered so far. Rows from earlier sheets are therefore sent
-                        // again and hit the duplicate NUID handling.
+                        // Fill appends to the same dt on every sheet, so the row loop below skips
+                        // the rows of earlier sheets, which were sent already.
+                        int firstRow = dt.Rows.Count;
                         queryDataAdapter.Fill(dt);
                         if (dt != null)
                         {
@@ -299,7 +298,7 @@ namespace RENVABEX.Classes
                             string status = "Active";
                             bool ignoreAllduplicateNUID = false;
                             nUID = "";
-                            foreach(DataRow dr in dt.Rows)
+                            foreach(DataRow dr in dt.Rows.Cast<DataRow>().Skip(firstRow))
                             {
                                 try
                                 {
@@ -474,11 +473,10 @@ namespace RENVABEX.Classes
         {
             int balanceAmount=0,creditAmount=0,duesAmount=0;
             SQLiteDatabase db = new SQLiteDatabase();
-            string query = "Select sum(Balance) as Total_Balance,sum(Credit) as Total_Credit, sum(Dues) as Total_Dues from CustomerAccounts";
+            string query = "Select ifnull(sum(Balance),0) as Total_Balance,ifnull(sum(Credit),0) as Total_Credit, ifnull(sum(Dues),0) as Total_Dues from CustomerAccounts";
             foreach (DataRow dr in db.GetDataTable(query).Rows)
             {
-                // Convert.ToInt32 on an empty string throws, so an empty CustomerAccounts table,
-                // where SUM gives NULL, fails before the report is written.
+                // An empty CustomerAccounts table gives totals of 0.
                 balanceAmount = Convert.ToInt32( dr["Total_Balance"].ToString());
                 creditAmount = Convert.ToInt32(dr["Total_Credit"].ToString());
                 duesAmount = Convert.ToInt32(dr["Total_Dues"].ToString());
@@ -525,7 +523,7 @@ namespace RENVABEX.Classes
                     int upBalanceAmount = 0, upCreditAmount = 0, upDuesAmount = 0;
                     DateTime date = DateTime.Now;
                     string lastMonth = date.ToString("Y");
-                    query = "select Total_Balance,Total_Credit,Total_Dues from Reports where Date_Month = '" + lastMonth + "'";
+                    query = "select sum(Total_Balance) as Total_Balance,sum(Total_Credit) as Total_Credit,sum(Total_Dues) as Total_Dues from Reports";
                     foreach (DataRow dr in db.GetDataTable(query).Rows)
                     {
                         upBalanceAmount = Convert.ToInt32(dr["Total_Balance"].ToString());
@@ -534,8 +532,7 @@ namespace RENVABEX.Classes
 
                     }
 
-                   // Here only this month's row is subtracted, not the sum of all rows as in the
-                   // insert path.
+                   // As in the insert path, the sum of all rows is subtracted.
                    int uploadBalanceAmount = balanceAmount - upBalanceAmount;
                    int uploadCreditAmount = creditAmount - upCreditAmount;
                    int uploadduesAmount = duesAmount- upDuesAmount;
@@ -742,9 +739,8 @@ namespace RENVABEX.Classes
         }
 
         /// <summary>
-        /// The plan update matches the old NUID. If the NUID changed, the account row keyed by the
-        /// old NUID is updated, and CustomerDetails then holds the new one. Returns the number of
-        /// CustomerDetails rows changed.
+        /// The account and status rows keyed by the old NUID take the new plan and the new NUID.
+        /// Returns the number of CustomerDetails rows changed.
         /// </summary>
         internal static int updateCustomerDetails(string Name, string NewNUID, string MobileNo, string Village, string Plan, string NUID)
         {
@@ -752,7 +748,8 @@ namespace RENVABEX.Classes
             SQLiteDatabase db = new SQLiteDatabase();
             int x = db.ExecuteNonQuery(string.Format("Update CustomerDetails set Name = '{0}',NUID = '{1}',MobileNo = '{2}',Village = '{3}' where NUID = '{4}'", SqlText(Name), SqlText(NewNUID), SqlText(MobileNo), SqlText(Village), SqlText(NUID)));
 
-            db.ExecuteNonQuery(string.Format("Update CustomerAccounts set Plan = {0} where Acc_NUID = '{1}'",Plan1,SqlText(NUID)));
+            db.ExecuteNonQuery(string.Format("Update CustomerAccounts set Plan = {0}, Acc_NUID = '{2}' where Acc_NUID = '{1}'",Plan1,SqlText(NUID),SqlText(NewNUID)));
+            db.ExecuteNonQuery("Update statusDetails set Status_NUID = @p0 where Status_NUID = @p1", NewNUID, NUID);
 
             return x;
     }

@@ -52,13 +52,15 @@ namespace DataAccessLayer
         }
 
         /// <summary>
-        /// Returns the number of rows changed.
+        /// Binds the values to @p0, @p1 and so on, and returns the number of rows changed.
         /// </summary>
-        public int ExecuteNonQuery(string sql)
+        public int ExecuteNonQuery(string sql, params object[] values)
         {
             using (SqliteConnection connection = Open())
             using (SqliteCommand command = new SqliteCommand(sql, connection))
             {
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
                 return command.ExecuteNonQuery();
             }
         }

@@ -82,9 +82,9 @@ namespace RENVABEX.Tests
         {
             Import("Asha", "N1", "9000000001", "North", 180, 150, 100, 50);
 
-            Assert.Equal(1, clsAccess.updateCustomerDetails("Asha K", "N1", "9111111111", "East", "250", "N1"));
+            Assert.Equal(1, clsAccess.updateCustomerDetails("Asha K", "N7", "9111111111", "East", "250", "N1"));
 
-            Assert.Equal("Asha K|9111111111|East|01 May 2026|150|100|50|250|Active", Customer("N1"));
+            Assert.Equal("Asha K|9111111111|East|01 May 2026|150|100|50|250|Active", Customer("N7"));
         }
 
         [Fact]
@@ -115,14 +115,15 @@ namespace RENVABEX.Tests
         [Fact]
         public void MonthReportIsInsertedThenAddedTo()
         {
+            new DataAccessLayer.SQLiteDatabase().ExecuteNonQuery("insert into Reports values (100, 60, 20, 'January 2000')");
             Import("Asha", "N1", "9000000001", "North", 180, 150, 100, 50);
             clsAccess.InsertReports();
-            Assert.Equal("150|100|50", Report(Month));
+            Assert.Equal("50|40|30", Report(Month));
 
             Import("Ravi", "N2", "9000000002", "South", 200, 30, 20, 10);
             clsAccess.InsertReports();
-            Assert.Equal("180|120|60", Report(Month));
-            Assert.Equal("1", Scalar("select count(*) from Reports"));
+            Assert.Equal("80|60|40", Report(Month));
+            Assert.Equal("2", Scalar("select count(*) from Reports"));
         }
 
         [Fact]
