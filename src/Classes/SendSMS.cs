@@ -96,17 +96,17 @@ namespace RENVABEX.Classes
         }
 
         /// <summary>
-        /// Returns the text after "identifier:" up to the next comma or the end of the message.
-        /// IndexOf's -1 has the identifier length added to it, so the -1 test never matches; a
-        /// missing key makes the slice start near the beginning of the message.
+        /// Returns the text after "identifier:" up to the next comma or the end of the message, or
+        /// null when the message has no such key.
         /// </summary>
         private string GetValueFromMessage(string identifier, string Message)
         {
             identifier = identifier + ":";
-            int index = Message.IndexOf(identifier) + identifier.Length;
+            int index = Message.IndexOf(identifier);
 
             if (index != -1)
             {
+                index += identifier.Length;
                 int lastindex = Message.IndexOf(",", index);
                 if (lastindex == -1)
                 {
@@ -122,10 +122,11 @@ namespace RENVABEX.Classes
         private string GetValueFromMessage(string identifier, string Message, string sp)
         {
             identifier = identifier + ":";
-            int index = Message.IndexOf(identifier) + identifier.Length;
+            int index = Message.IndexOf(identifier);
 
             if (index != -1)
             {
+                index += identifier.Length;
                 int lastindex = Message.IndexOf(sp, index);
                 if (lastindex == -1)
                 {
@@ -143,7 +144,8 @@ namespace RENVABEX.Classes
             try
             {
                 // Quotes are removed so the key:value scanning works on JSON-like replies.
-                msg = (new StreamReader(((HttpWebResponse)((HttpWebRequest)WebRequest.Create(Url)).GetResponse()).GetResponseStream())).ReadToEnd();
+                using (StreamReader reader = new StreamReader(((HttpWebResponse)((HttpWebRequest)WebRequest.Create(Url)).GetResponse()).GetResponseStream()))
+                    msg = reader.ReadToEnd();
                 msg = msg.Replace("\"", "");
 
 
@@ -251,10 +253,9 @@ namespace RENVABEX.Classes
             try
             {
                 string durl = SMSURL;
-                // The message text and number are placed into the URL as they are, without
-                // encoding, so characters such as & or spaces change the request.
-                durl = durl.Replace("NNNN", number);
-                durl = durl.Replace("TTTT", msg);
+                // The number and message text are URL-encoded, so characters such as & stay in them.
+                durl = durl.Replace("NNNN", Uri.EscapeDataString(number));
+                durl = durl.Replace("TTTT", Uri.EscapeDataString(msg));
                 durl = durl.Replace("CCCC", channel);
                 durl = durl.Replace("FFFF", flashSms);
 

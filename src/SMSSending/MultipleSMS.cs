@@ -179,6 +179,7 @@ namespace RENVABEX.SMSSending
                         string query = String.Format("Select * from c_Details where Village = \"{0}\"",
                             EscapeSql(comVillage.Text));
                         DataTable dt = con.GetDataTable(query);
+                        Resl = "";
                     // Unchecked sends to every customer of the village; checked opens the
                     // selection dialog first.
                     if (chkRecipient.Checked == false)
@@ -196,6 +197,8 @@ namespace RENVABEX.SMSSending
                                         // responsive; all UI work goes through UIinvoke.
                                         t = new System.Threading.Thread(() =>
                                         {
+                                            try
+                                            {
                                             foreach (DataRow row in dt.Rows)
                                             {
                                                 // One-based count; UIinvoke shows the report when it
@@ -227,6 +230,13 @@ namespace RENVABEX.SMSSending
 
                                                 UIinvoke(sendingResult, i, dt.Rows.Count, Name);
                                             }
+                                            }
+                                            catch (Exception ex)
+                                            {
+                                                // A failure on this thread ends the sending and is
+                                                // shown like an error reply.
+                                                UIinvoke(ex.Message, i, dt.Rows.Count, Name);
+                                            }
                                         });
                                 t.Start();
 
@@ -241,17 +251,22 @@ namespace RENVABEX.SMSSending
                     {
                         // ShowDialog blocks until the dialog closes; the dialog writes the
                         // selections into sendToThis in place.
+                        Array.Resize(ref sendToThis, Math.Max(sendToThis.Length, dt.Rows.Count + 1));
                         SelectionForm sf = new SelectionForm(dt, sendToThis);
                         sf.ShowDialog(this);
                         string original = text;
                         int i = 0;
+                        // The report is shown after the last selected row.
+                        int last = Array.LastIndexOf(sendToThis, true, dt.Rows.Count);
                         t = new System.Threading.Thread(() =>
                         {
+                            try
+                            {
                             foreach (DataRow row in dt.Rows)
                             {
                                 // Incremented before the lookup, so rows map to indices 1, 2, 3
-                                // and so on, matching SelectionForm's numbering; the array size of
-                                // 1000 allows indices up to 999.
+                                // and so on, matching SelectionForm's numbering; the array is
+                                // grown above to hold an index for every row.
                                 i += 1;
                                 Name = row["Name"].ToString();
                                 MobileNo = row["MobileNo"].ToString();
@@ -274,8 +289,13 @@ namespace RENVABEX.SMSSending
                                         SMSHistory(MobileNo, jobid, sendingResult, "");
                                     }
 
-                                    UIinvoke(sendingResult, i, dt.Rows.Count, Name);
+                                    UIinvoke(sendingResult, i, last, Name);
                                 }
+                            }
+                            }
+                            catch (Exception ex)
+                            {
+                                UIinvoke(ex.Message, i, last, Name);
                             }
                            
                             
@@ -287,7 +307,7 @@ namespace RENVABEX.SMSSending
             catch (Exception ex)
             {
                 // Detects a DNS failure by its message text; only exceptions thrown on the UI
-                // thread, before a worker starts, reach this handler.
+                // thread, before a worker starts, reach this handler; the workers catch their own.
                 if (ex.Message.Contains("The remote name could not be resolved:"))
                 {
                     MessageBox.Show("Please check your Internet connection");
@@ -307,9 +327,9 @@ namespace RENVABEX.SMSSending
             {
                 if (result.Contains("Done"))
                 {
-                    // Overwritten on each success, so the report shows only the latest successful
-                    // result.
-                    Resl = result + " \n";
+                    // Each success adds a line, so the report lists every successful result of
+                    // this sending.
+                    Resl = Resl + result + " \n";
                 }
                 else if (result.Contains("The remote name could not be resolved:"))
                 {

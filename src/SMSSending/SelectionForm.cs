@@ -9,10 +9,10 @@ namespace RENVABEX.SMSSending
     {
         DataTable dt = new DataTable();
         /// <summary>
-        /// Used only when the caller passes null; otherwise the caller's array is filled in place
-        /// so the caller sees the selections.
+        /// Made to fit the rows only when the caller passes null; otherwise the caller's array is
+        /// filled in place so the caller sees the selections.
         /// </summary>
-        bool[] sendToThis = new bool[1000];
+        bool[] sendToThis;
         int count = 1;
         int Selected;
         public SelectionForm(DataTable DT, bool[] sendToThis)
@@ -22,6 +22,10 @@ namespace RENVABEX.SMSSending
             if (sendToThis != null)
             {
                 this.sendToThis = sendToThis;
+            }
+            else
+            {
+                this.sendToThis = new bool[DT.Rows.Count + 1];
             }
         }
 

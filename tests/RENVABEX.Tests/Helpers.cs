@@ -42,17 +42,23 @@ namespace RENVABEX.Tests
     {
         /// <summary>
         /// Runs act, answering every message box with answer and handing each other visible form to
-        /// onForm, until done holds (or act returns, without one). Returns "caption: text" of each box.
+        /// onForm, until done holds (or act returns, without one); after 30 seconds it closes every form
+        /// and fails. Returns "caption: text" of each box.
         /// </summary>
         public static List<string> Run(Action act, DialogResult answer, Func<bool> done = null, Action<Form> onForm = null)
         {
             List<string> shown = new List<string>();
+            Stopwatch watch = Stopwatch.StartNew();
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
                 {
-                    if (f.GetType().Name == "MessageBoxForm")
+                    if (watch.Elapsed > TimeSpan.FromSeconds(30))
+                    {
+                        f.Close();
+                    }
+                    else if (f.GetType().Name == "MessageBoxForm")
                     {
                         shown.Add(f.Text + ": " + Field<string>(f, "msgbox_text"));
                         f.DialogResult = answer;
@@ -67,13 +73,12 @@ namespace RENVABEX.Tests
             try
             {
                 act();
-                Stopwatch watch = Stopwatch.StartNew();
-                while (done != null && !done())
+                while (done != null && !done() && watch.Elapsed < TimeSpan.FromSeconds(30))
                 {
-                    Assert.True(watch.Elapsed < TimeSpan.FromSeconds(30), "timed out; boxes: " + string.Join(" | ", shown));
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(10);
                 }
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(30), "timed out; boxes: " + string.Join(" | ", shown));
             }
             finally
             {

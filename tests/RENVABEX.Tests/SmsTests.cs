@@ -22,7 +22,7 @@ namespace RENVABEX.Tests
             clsAccess.sendToDatabase("Ravi", "20", "10", "30", "9000000002", "1002", "North", "200", "01 May 2026");
             clsAccess.sendToDatabase("Mina", "0", "0", "0", "9000000003", "1003", "South", "180", "01 May 2026");
             new SQLiteDatabase().ExecuteNonQuery("insert into SMSDetails values ('desk', 'secret', 'RENVBX', '2')");
-            new SQLiteDatabase().ExecuteNonQuery("insert into Draft values ('Dues', 'Dear {Name} ({MobileNo}): dues {Dues} on plan {Plan}, balance {Balance}.')");
+            new SQLiteDatabase().ExecuteNonQuery("insert into Draft values ('Dues', 'Dear {Name} ({MobileNo}): dues {Dues} & plan {Plan}, balance {Balance}.')");
         }
 
         public override void Dispose()
@@ -62,8 +62,8 @@ namespace RENVABEX.Tests
             List<string> shown = SendToNorth();
 
             Assert.Contains("Send Message to Customers: You are going to send message to 2 Customers Click OK to proceed else Click Cancel", shown);
-            Assert.Contains("Report: Done \n", shown);
-            Assert.Equal(new[] { "9000000001 Promo 0 Dear Asha (9000000001): dues 100 on plan 180, balance 150.", "9000000002 Promo 0 Dear Ravi (9000000002): dues 20 on plan 200, balance 30." },
+            Assert.Contains("Report: Done \nDone \n", shown);
+            Assert.Equal(new[] { "9000000001 Promo 0 Dear Asha (9000000001): dues 100 & plan 180, balance 150.", "9000000002 Promo 0 Dear Ravi (9000000002): dues 20 & plan 200, balance 30." },
                 gateway.Messages.Select(m => m.Number + " " + m.Channel + " " + m.Flash + " " + m.Text));
             Assert.Equal("9000000001 1 Done|9000000002 2 Done", Scalar("select group_concat(MobileNo||' '||JobId||' '||ErrorMessage, '|') from SMSHistory"));
         }
@@ -84,6 +84,7 @@ namespace RENVABEX.Tests
         public void OnlyTheCheckedRecipientGetsTheMessage()
         {
             List<string> listed = null;
+            new SQLiteDatabase().ExecuteNonQuery("with recursive n(x) as (select 3 union all select x + 1 from n where x < 1000) insert into CustomerDetails(Name, NUID, MobileNo, Village) select 'C' || x, x, '8' || x, 'North' from n");
             using (MultipleSMS form = OpenWindow())
             {
                 Ui.Field<ComboBox>(form, "comVillage").SelectedItem = "North";
@@ -97,14 +98,26 @@ namespace RENVABEX.Tests
                     Ui.Field<Button>(f, "btnCheckAll").PerformClick();
                     Assert.All(boxes, b => Assert.True(b.Checked));
                     Ui.Field<Button>(f, "btnUnCheckAll").PerformClick();
-                    boxes[1].Checked = true;
+                    boxes[1].Checked = boxes[999].Checked = true;
                     f.BeginInvoke(new Action(() => Ui.Field<Button>(f, "btnSubmit").PerformClick()));
                 });
 
-                Assert.Contains("Send Message to Customers: You are going to send message to 1 Customers Click OK to proceed else Click Cancel", shown);
+                Assert.Contains("Send Message to Customers: You are going to send message to 2 Customers Click OK to proceed else Click Cancel", shown);
             }
-            Assert.Equal(new[] { "9000000001(Asha;Due Amount: 100 )", "9000000002(Ravi;Due Amount: 20 )" }, listed);
-            Assert.Equal(new[] { "9000000002" }, gateway.Messages.Select(m => m.Number));
+            Assert.Equal(new[] { "9000000001(Asha;Due Amount: 100 )", "9000000002(Ravi;Due Amount: 20 )" }, listed.Take(2));
+            Assert.Equal(1000, listed.Count);
+            Assert.Equal(new[] { "9000000002", "81000" }, gateway.Messages.Select(m => m.Number));
+        }
+
+        [Fact]
+        public void FailedHistoryInsertIsShownAndEndsTheSending()
+        {
+            new SQLiteDatabase().ExecuteNonQuery("drop table SMSHistory");
+
+            List<string> shown = SendToNorth();
+
+            Assert.Contains(shown, s => s.StartsWith("Error: ") && s.Contains("no such table: SMSHistory") && s.EndsWith(": In sending Message for Asha"));
+            Assert.Single(gateway.Messages);
         }
 
         [Fact]
