@@ -522,7 +522,6 @@ namespace RENVABEX.Classes
                 {
                     int upBalanceAmount = 0, upCreditAmount = 0, upDuesAmount = 0;
                     DateTime date = DateTime.Now;
-                    string lastMonth = date.ToString("Y");
                     query = "select sum(Total_Balance) as Total_Balance,sum(Total_Credit) as Total_Credit,sum(Total_Dues) as Total_Dues from Reports";
                     foreach (DataRow dr in db.GetDataTable(query).Rows)
                     {
