@@ -49,12 +49,13 @@ namespace RENVABEX.Tests
         {
             List<string> shown = new List<string>();
             Stopwatch watch = Stopwatch.StartNew();
+            TimeSpan limit = TimeSpan.FromSeconds(30);
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
                 {
-                    if (watch.Elapsed > TimeSpan.FromSeconds(30))
+                    if (watch.Elapsed > limit)
                     {
                         f.Close();
                     }
@@ -73,12 +74,12 @@ namespace RENVABEX.Tests
             try
             {
                 act();
-                while (done != null && !done() && watch.Elapsed < TimeSpan.FromSeconds(30))
+                while (done != null && !done() && watch.Elapsed < limit)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(10);
                 }
-                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(30), "timed out; boxes: " + string.Join(" | ", shown));
+                Assert.True(watch.Elapsed < limit, "timed out; boxes: " + string.Join(" | ", shown));
             }
             finally
             {
