@@ -144,7 +144,7 @@ namespace RENVABEX.Classes
             try
             {
                 // Quotes are removed so the key:value scanning works on JSON-like replies.
-                using (StreamReader reader = new StreamReader(((HttpWebResponse)((HttpWebRequest)WebRequest.Create(Url)).GetResponse()).GetResponseStream()))
+                using (StreamReader reader = new StreamReader(WebRequest.Create(Url).GetResponse().GetResponseStream()))
                     msg = reader.ReadToEnd();
                 msg = msg.Replace("\"", "");
 
@@ -216,8 +216,7 @@ namespace RENVABEX.Classes
         {
             try
             {
-                string durl = DilveryURL;
-                durl = DilveryURL.Replace("JJJJ", jobid);
+                string durl = DilveryURL.Replace("JJJJ", jobid);
                 String message = ServerRequest(durl);
 
                 string code = GetValueFromMessage("ErrorMessage", message);
