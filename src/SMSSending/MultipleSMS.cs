@@ -12,8 +12,8 @@ namespace RENVABEX.SMSSending
         string jobid;
         public string channel { get; private set; }
         public string flash { get; private set; }
-        System.Threading.Thread t;
-        string Resl;
+        System.Threading.Thread sendingThread;
+        string report;
         public bool[] sendToThis = new bool[1000];
 
         public MultipleSMS()
@@ -179,7 +179,7 @@ namespace RENVABEX.SMSSending
                         string query = String.Format("Select * from c_Details where Village = \"{0}\"",
                             EscapeSql(comVillage.Text));
                         DataTable dt = con.GetDataTable(query);
-                        Resl = "";
+                        report = "";
                     // Unchecked sends to every customer of the village; checked opens the
                     // selection dialog first.
                     if (chkRecipient.Checked == false)
@@ -195,7 +195,7 @@ namespace RENVABEX.SMSSending
                            
                                         // Sending runs off the UI thread so the form stays
                                         // responsive; all UI work goes through UIinvoke.
-                                        t = new System.Threading.Thread(() =>
+                                        sendingThread = new System.Threading.Thread(() =>
                                         {
                                             try
                                             {
@@ -207,11 +207,11 @@ namespace RENVABEX.SMSSending
                                                 Name = row["Name"].ToString();
                                                 MobileNo = row["MobileNo"].ToString();
                                                 plan = row["Plan"].ToString();
-                                                string duess = row["Dues"].ToString();
-                                                string balancee = row["Balance"].ToString();
+                                                string dues = row["Dues"].ToString();
+                                                string balance = row["Balance"].ToString();
 
                                                 UserMethods userMethods = new UserMethods();
-                                                text = userMethods.ReplaceText(text, Name, duess, plan, balancee, NUID, MobileNo);
+                                                text = userMethods.ReplaceText(text, Name, dues, plan, balance, NUID, MobileNo);
 
                                                 RENVABEX.Classes.SendSMS sendSMS = new RENVABEX.Classes.SendSMS(1);
                                                 string sendingResult = sendSMS.SendingSMS(MobileNo, text, channel, flash, out jobid);
@@ -238,7 +238,7 @@ namespace RENVABEX.SMSSending
                                                 UIinvoke(ex.Message, i, dt.Rows.Count, Name);
                                             }
                                         });
-                                t.Start();
+                                sendingThread.Start();
 
                         }
                         else
@@ -258,7 +258,7 @@ namespace RENVABEX.SMSSending
                         int i = 0;
                         // The report is shown after the last selected row.
                         int last = Array.LastIndexOf(sendToThis, true, dt.Rows.Count);
-                        t = new System.Threading.Thread(() =>
+                        sendingThread = new System.Threading.Thread(() =>
                         {
                             try
                             {
@@ -271,13 +271,13 @@ namespace RENVABEX.SMSSending
                                 Name = row["Name"].ToString();
                                 MobileNo = row["MobileNo"].ToString();
                                 plan = row["Plan"].ToString();
-                                string duess = row["Dues"].ToString();
-                                string balancee = row["Balance"].ToString();
+                                string dues = row["Dues"].ToString();
+                                string balance = row["Balance"].ToString();
 
                                 if (sendToThis[i])
                                 {
                                     UserMethods userMethods = new UserMethods();
-                                    text = userMethods.ReplaceText(text, Name, duess, plan, balancee, NUID, MobileNo);
+                                    text = userMethods.ReplaceText(text, Name, dues, plan, balance, NUID, MobileNo);
 
                                     RENVABEX.Classes.SendSMS sendSMS = new RENVABEX.Classes.SendSMS(1);
                                     string sendingResult = sendSMS.SendingSMS(MobileNo, text, channel, flash, out jobid);
@@ -300,7 +300,7 @@ namespace RENVABEX.SMSSending
                            
                             
                         });
-                        t.Start();
+                        sendingThread.Start();
                         
                     }
             }
@@ -329,7 +329,7 @@ namespace RENVABEX.SMSSending
                 {
                     // Each success adds a line, so the report lists every successful result of
                     // this sending.
-                    Resl = Resl + result + " \n";
+                    report = report + result + " \n";
                 }
                 else if (result.Contains("The remote name could not be resolved:"))
                 {
@@ -341,7 +341,7 @@ namespace RENVABEX.SMSSending
                 }
                 if (i == total)
                 {
-                    MessageBox.Show(Resl, "Report", MessageBoxButtons.OK);
+                    MessageBox.Show(report, "Report", MessageBoxButtons.OK);
                 }
         }));
         }
@@ -352,9 +352,9 @@ namespace RENVABEX.SMSSending
         /// </summary>
         private void MultipleSMS_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (t != null)
+            if (sendingThread != null)
             {
-                if (t.IsAlive)
+                if (sendingThread.IsAlive)
                 {
                     // The user must wait for sending to finish before closing the window.
                     e.Cancel = true;

@@ -44,7 +44,7 @@ namespace RENVABEX.Tests
         private static List<string> Send(MultipleSMS form, Action<Form> onForm = null)
         {
             return Ui.Run(() => Ui.Field<Button>(form, "btnSend").PerformClick(), DialogResult.OK,
-                () => Ui.Field<Thread>(form, "t") != null && !Ui.Field<Thread>(form, "t").IsAlive, onForm);
+                () => Ui.Field<Thread>(form, "sendingThread") != null && !Ui.Field<Thread>(form, "sendingThread").IsAlive, onForm);
         }
 
         private static List<string> SendToNorth()
