@@ -95,7 +95,7 @@ namespace RENVABEX.Classes
                         string dues,Credit,Balance;
                         string village = "";
                         string plan,connectionDate;
-                        string malNUIDS = "";
+                        string duplicateNUIDs = "";
                         string status = "Active";
                         bool ignoreAllduplicateNUID = false;
                              
@@ -189,7 +189,7 @@ namespace RENVABEX.Classes
                                 if (ex.Message.Contains("UNIQUE constraint"))
                                 {
 
-                                    malNUIDS = malNUIDS + nUID + ",";
+                                    duplicateNUIDs = duplicateNUIDs + nUID + ",";
                                     if (ignoreAllduplicateNUID == false)
                                     {
                                         if (MessageBox.Show("This NUID is already present in database, Choose Yes for continue No for Abort", "Confirm to Continue", MessageBoxButtons.YesNo, MessageBoxIcon.Warning).ToString() == "Yes")
@@ -228,7 +228,7 @@ namespace RENVABEX.Classes
                         }
                         if(ignoreAllduplicateNUID ==true)
                         {
-                            MessageBox.Show(malNUIDS);
+                            MessageBox.Show(duplicateNUIDs);
                         }
                     }
                 }
@@ -294,7 +294,7 @@ namespace RENVABEX.Classes
                             string customerName, nUID, mobileNo,dues,Credit,Balance;
                             string village = "";
                             string plan,connectionDate;
-                            string malNUIDS = "";
+                            string duplicateNUIDs = "";
                             string status = "Active";
                             bool ignoreAllduplicateNUID = false;
                             nUID = "";
@@ -369,7 +369,7 @@ namespace RENVABEX.Classes
 
                                     if (ex.Message.Contains("UNIQUE constraint"))
                                     {
-                                        malNUIDS = malNUIDS + nUID + ",";
+                                        duplicateNUIDs = duplicateNUIDs + nUID + ",";
                                         if (ignoreAllduplicateNUID == false)
                                         {
                                             if (MessageBox.Show("This NUID is already present in database, Choose Yes for continue No for Abort", "Confirm to Continue", MessageBoxButtons.YesNo, MessageBoxIcon.Warning).ToString() == "Yes")
@@ -401,7 +401,7 @@ namespace RENVABEX.Classes
 
                             if(ignoreAllduplicateNUID == true)
                             {
-                                MessageBox.Show(malNUIDS);
+                                MessageBox.Show(duplicateNUIDs);
                             }
                         }
 
@@ -487,7 +487,6 @@ namespace RENVABEX.Classes
             {
                 int upBalanceAmount = 0, upCreditAmount = 0, upDuesAmount = 0;
                 DateTime date = DateTime.Now;
-                date = date.AddMonths(-1);
                  query = "select count(*) from Reports";
 
                 if (Convert.ToInt32( db.ExecuteScalar(query))>0)
@@ -509,9 +508,9 @@ namespace RENVABEX.Classes
                 date = DateTime.Now;
                 // The "Y" pattern gives month and year in the current culture. This is the key for
                 // every Reports lookup, so the culture must not change between writes.
-                String lastMonth = date.ToString("Y");
+                String thisMonth = date.ToString("Y");
 
-                db.ExecuteNonQuery(string.Format("insert into Reports(Total_Balance,Total_Dues,Total_Credit,Date_Month) values ({0},{1},{2},'{3}')",uploadBalanceAmount,uploadduesAmount,uploadCreditAmount,lastMonth));
+                db.ExecuteNonQuery(string.Format("insert into Reports(Total_Balance,Total_Dues,Total_Credit,Date_Month) values ({0},{1},{2},'{3}')",uploadBalanceAmount,uploadduesAmount,uploadCreditAmount,thisMonth));
                 
             }
             catch(Exception e)
@@ -537,8 +536,8 @@ namespace RENVABEX.Classes
                    int uploadduesAmount = duesAmount- upDuesAmount;
 
                     date = DateTime.Now;
-                    string lastMonth2 = date.ToString("Y");
-                    db.ExecuteNonQuery(string.Format("Update Reports set Total_Balance = Total_Balance + {0}, Total_Dues = Total_Dues + {1}, Total_Credit = Total_Credit + {2} where Date_Month =\"{3}\"", uploadBalanceAmount, uploadduesAmount, uploadCreditAmount,lastMonth2));
+                    string thisMonth = date.ToString("Y");
+                    db.ExecuteNonQuery(string.Format("Update Reports set Total_Balance = Total_Balance + {0}, Total_Dues = Total_Dues + {1}, Total_Credit = Total_Credit + {2} where Date_Month =\"{3}\"", uploadBalanceAmount, uploadduesAmount, uploadCreditAmount,thisMonth));
 
                     
                 }
@@ -561,8 +560,6 @@ namespace RENVABEX.Classes
         internal static void UpdateWithRevert(string Credit, string Status, string Nuid)
         {
             int credit = Convert.ToInt32(Credit);
-            DateTime dateTime = DateTime.Now;
-            string date = dateTime.ToString("dd MMMM yyyy");
             SQLiteDatabase db = new SQLiteDatabase();
 
             
@@ -609,8 +606,7 @@ namespace RENVABEX.Classes
             currentDate = currentDate.AddMonths(-1);
             // The file name uses the "Y" month-year pattern. A second export in the same month
             // overwrites the file.
-            String x = currentDate.ToString("Y");
-            sFileName = sFileName + "/" + x + ".xlsx";
+            sFileName = sFileName + "/" + currentDate.ToString("Y") + ".xlsx";
             workbook.SaveToFile(sFileName, Spire.Xls.ExcelVersion.Version2016);
 
         }
@@ -745,12 +741,12 @@ namespace RENVABEX.Classes
         {
             int Plan1 = Convert.ToInt32(Plan);
             SQLiteDatabase db = new SQLiteDatabase();
-            int x = db.ExecuteNonQuery(string.Format("Update CustomerDetails set Name = '{0}',NUID = '{1}',MobileNo = '{2}',Village = '{3}' where NUID = '{4}'", SqlText(Name), SqlText(NewNUID), SqlText(MobileNo), SqlText(Village), SqlText(NUID)));
+            int changedRows = db.ExecuteNonQuery(string.Format("Update CustomerDetails set Name = '{0}',NUID = '{1}',MobileNo = '{2}',Village = '{3}' where NUID = '{4}'", SqlText(Name), SqlText(NewNUID), SqlText(MobileNo), SqlText(Village), SqlText(NUID)));
 
             db.ExecuteNonQuery(string.Format("Update CustomerAccounts set Plan = {0}, Acc_NUID = '{2}' where Acc_NUID = '{1}'",Plan1,SqlText(NUID),SqlText(NewNUID)));
             db.ExecuteNonQuery("Update statusDetails set Status_NUID = @p0 where Status_NUID = @p1", NewNUID, NUID);
 
-            return x;
+            return changedRows;
     }
 
         /// <summary>
